@@ -89,36 +89,36 @@ namespace game
     {
         public float view_width, view_height;
         public Vector2 view = new Vector2(0,0);
-        private Object folower;
-        public Room room_id;
+        private Object follower;
+        public Room room;
 
-        public Camera(Object argument0, Room argument1, float argument2, float argument3)
+        public Camera(Object afollower, Room aroom, float aview_width, float aview_height)
         {
-            folower = argument0;
-            room_id = argument1;
-            view_width = argument2;
-            view_height = argument3;
+            follower = afollower;
+            room = aroom;
+            view_width = aview_width;
+            view_height = aview_height;
         }
 
         public void Update ()
         {
             // Directions are compared exactly against 0, 90, 180 and 270, so any other angle never
             // scrolls the view.
-            if (folower.direction == 0 && view.X + view_width < room_id.width && folower.position.X > view.X + (view_width/2))
+            if (follower.direction == 0 && view.X + view_width < room.width && follower.position.X > view.X + (view_width/2))
             {
-                view.X += folower.speed;
+                view.X += follower.speed;
             }
-            if (folower.direction == 180 && view.X > 0 && folower.position.X < view.X + (view_width / 2))
+            if (follower.direction == 180 && view.X > 0 && follower.position.X < view.X + (view_width / 2))
             {
-                view.X -= folower.speed;
+                view.X -= follower.speed;
             }
-            if (folower.direction == 90 && view.Y > 0 && folower.position.Y < view.Y + (view_height / 2))
+            if (follower.direction == 90 && view.Y > 0 && follower.position.Y < view.Y + (view_height / 2))
             {
-                view.Y -= folower.speed;
+                view.Y -= follower.speed;
             }
-            if (folower.direction == 270 && view.Y + view_height < room_id.height && folower.position.Y > view.Y + (view_height / 2))
+            if (follower.direction == 270 && view.Y + view_height < room.height && follower.position.Y > view.Y + (view_height / 2))
             {
-                view.Y += folower.speed;
+                view.Y += follower.speed;
             }
         }
     }
