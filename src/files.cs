@@ -61,10 +61,10 @@ namespace game
 		    // 32x32 frames.
 		    int width = Texture.Width/Rows;
 			int height = Texture.Height/Columns;
-            // Frame index 2.7 with one column gives iii = 2 (third frame along X) and ii = 0.
-            int iii = ((int) ((float) image_index/Columns));
-            int ii = (int)image_index % Columns;
-			var sourceRectangle = new Rectangle(width * iii, height * ii, width, height);
+            // Frame index 2.7 with one column gives frameX = 2 (third frame along X) and frameY = 0.
+            int frameX = ((int) ((float) image_index/Columns));
+            int frameY = (int)image_index % Columns;
+			var sourceRectangle = new Rectangle(width * frameX, height * frameY, width, height);
 			var destinationRectangle = new Rectangle((int)location.X, (int)location.Y, width, height);
 			spriteBatch.Draw(Texture, destinationRectangle, sourceRectangle, Color.White);
 		}
