@@ -60,7 +60,7 @@ namespace game
             rooms[room].objects.Add(new Object(id, type, position, textures));
         }
 
-        bool advance;
+        bool showDebug;
 
         public Game1()
         {
@@ -175,14 +175,7 @@ namespace game
             // held.
             if (oldState.IsKeyUp(Keys.F3) && state.IsKeyDown(Keys.F3))
             {
-                if (advance == true)
-                {
-                    advance = false;
-                }
-                else if (advance == false)
-                {
-                    advance = true;
-                }
+                showDebug = !showDebug;
             }
             oldState = state;
             // Allows the game to exit
@@ -216,7 +209,7 @@ namespace game
             {
                 Object obj = rooms[room].objects[i];
 			    // Camera Culling:
-                if (advance
+                if (showDebug
                     && (obj.position.X > camera.view.X
                     && obj.position.Y > camera.view.Y
                     && obj.position.X < camera.view.X + camera.view_width
