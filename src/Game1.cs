@@ -190,10 +190,8 @@ namespace game
         protected override void Draw(GameTime gameTime)
         {
             GraphicsDevice.Clear(Color.CornflowerBlue);
-            double time = 1;
-            double fps;
             // Frame rate from the last step's duration, so 1/0.0166 rounds to 60.
-            fps = Math.Round(time / gameTime.ElapsedGameTime.TotalSeconds);
+            double fps = Math.Round(1 / gameTime.ElapsedGameTime.TotalSeconds);
             spriteBatch.Begin();
 
             // Integer tile count: a room not evenly divisible leaves the remainder undrawn.
