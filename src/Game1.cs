@@ -98,7 +98,7 @@ namespace game
             }
             // The player must be the first object created so it sits at index 0.
             player = rooms[room].objects[0];
-            camera = new Camera(player, rooms[room], 640, 480);
+            camera = new Camera(player, rooms[room], graphics.PreferredBackBufferWidth, graphics.PreferredBackBufferHeight);
         }
 
         /// <summary>

@@ -174,7 +174,7 @@ namespace game
         {
             #region(All_object_AI)
 
-            for (int i = 0; i < 10; i++) // step through alarms
+            for (int i = 0; i < alarm.Length; i++) // step through alarms
             {
                 if (alarm[i] > 0) alarm[i]--; 
             }
