@@ -180,7 +180,6 @@ namespace game
             }
             #endregion
 
-	        int rx;
 	        switch (type)
 	        {
 	            case 0: //player
@@ -212,8 +211,7 @@ namespace game
 	                if (alarm[0] == 0)
 	                {
 	                    // Next(4) yields 0 to 3, so case 4 is never reached.
-	                    rx = random.Next(4);
-	                    switch (rx)
+	                    switch (random.Next(4))
 	                    {
 	                        case 0:
 	                            // The wait is 0, 60 or 120 updates; with 0 the enemy picks a new
