@@ -76,8 +76,8 @@ namespace game
         /// </summary>
         protected override void Initialize()
         {
-            // Objects are created here before LoadContent, but the Object constructor only stores
-            // texture references by index from the shared list.
+            // base.Initialize() calls LoadContent, so the textures that the Object constructor
+            // takes by index from the shared list are loaded before any object is created.
             base.Initialize();
             Window.Title = "Alpha RPG";
             graphics.PreferredBackBufferWidth = 640;
